@@ -158,11 +158,10 @@ namespace RouteFilter.Models
 
             var files = httpRequest.Files;
             StringBuilder tempSb = new StringBuilder();
-            foreach (var argFile in files)
+            for (int i = 0; i < files.Count; i++)
             {
-                // Enumerating HttpFileCollection yields field names; Get returns the first file
-                // posted under each name, so repeated names log that file's extension again.
-                var httpPostedFile = files.Get((string)argFile);
+                // Fetched by index, since Get by field name returns the first file posted under it.
+                var httpPostedFile = files[i];
                 if (httpPostedFile != null)
                 {
                     // Only the extension is logged; a name without one contributes an empty entry

@@ -1,0 +1,18 @@
+// Prints Common.AnalysisObjcetDic's entries for a GET request made from SimpleWorkerRequest (run by tests/run).
+using System;
+using System.IO;
+using System.Web;
+using System.Web.Hosting;
+using RouteFilter.Models;
+
+class AnalysisObjcetDicCheck
+{
+    static void Main()
+    {
+        var context = new HttpContext(new SimpleWorkerRequest("Home/Index", "", TextWriter.Null));
+        foreach (var entry in Common.AnalysisObjcetDic(context.Request))
+        {
+            Console.Write(entry.Key + "=" + entry.Value + ";");
+        }
+    }
+}
