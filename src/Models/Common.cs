@@ -78,11 +78,11 @@ namespace RouteFilter.Models
         }
 
         /// <summary>
-        /// 解析HttpWequest对象到dictionary(name-value)
+        /// 解析HttpRequest对象到dictionary(name-value)
         /// </summary>
         /// <param name="httpRequest"></param>
         /// <returns></returns>
-        public static Dictionary<string, string> AnalysisObjcetDic(HttpRequest httpRequest)
+        public static Dictionary<string, string> AnalysisObjectDic(HttpRequest httpRequest)
         {
             Dictionary<string, string> dict = new Dictionary<string, string>()
             {
@@ -96,11 +96,11 @@ namespace RouteFilter.Models
         }
 
         /// <summary>
-        /// 解析HttpWequest对象到string
+        /// 解析HttpRequest对象到string
         /// </summary>
         /// <param name="httpRequest"></param>
         /// <returns></returns>
-        public static string AnalysisObjcetStr(HttpRequest httpRequest)
+        public static string AnalysisObjectStr(HttpRequest httpRequest)
         {
             StringBuilder sbBuilder = new StringBuilder();
             Func<IEnumerable, string> analysisFunc = argCollection =>

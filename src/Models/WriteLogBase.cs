@@ -30,7 +30,7 @@ namespace RouteFilter.Models
     {
         public override void WriteLog(HttpRequest httpRequest)
         {
-            string reqQueryStr = Common.AnalysisObjcetStr(httpRequest); //解析请求参数
+            string reqQueryStr = Common.AnalysisObjectStr(httpRequest); //解析请求参数
 
             //使用NLog写日志
             try
