@@ -116,7 +116,6 @@ namespace RouteFilter.Models
                 var tempNameCol = argCollection as NameValueCollection;
                 if (tempNameCol != null)
                 {
-                    var tempCol = (NameValueCollection)argCollection;
                     foreach (string argCoKey in argCollection)
                     {
                         // These headers carry credentials or session data and are masked with ***
@@ -124,7 +123,7 @@ namespace RouteFilter.Models
                         bool isSecret = string.Equals(argCoKey, "Authorization", StringComparison.OrdinalIgnoreCase)
                             || string.Equals(argCoKey, "Proxy-Authorization", StringComparison.OrdinalIgnoreCase)
                             || string.Equals(argCoKey, "Cookie", StringComparison.OrdinalIgnoreCase);
-                        stringBuilder.Append(argCoKey + ":" + (isSecret ? "***" : tempCol[argCoKey]) + "\t");
+                        stringBuilder.Append(argCoKey + ":" + (isSecret ? "***" : tempNameCol[argCoKey]) + "\t");
                     }
 
                     return stringBuilder.ToString();
@@ -175,8 +174,7 @@ namespace RouteFilter.Models
             
             // The separator marks the end of one request's block in the log.
             sbBuilder.AppendLine("----------------------------------------");
-            string strResult = sbBuilder.ToString();
-            return strResult;
+            return sbBuilder.ToString();
         }
     }
 }
